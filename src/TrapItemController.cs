@@ -1,0 +1,55 @@
+using UnityEngine;
+
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// A trap that springs 10 seconds after it appears unless tapped first. The timer does not advance
+/// during a battle.
+/// </summary>
+public class TrapItemController : MonoBehaviour, IPointerClickHandler  {
+    private float currentTime;
+    private float delayTime = 10;
+
+	// Update is called once per frame
+	void Update () {
+
+        if (GameData.instance.stateData.isBattle)
+        {
+            return;
+        }
+
+        currentTime += Time.deltaTime;
+        if (delayTime < currentTime)
+        {
+            TimeOver();
+        }
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        transform.GetChild(0).gameObject.SetActive(false);
+        transform.GetChild(2).gameObject.SetActive(true);
+
+        // The trap is removed after 60% of the state length read from the child animator now. For
+        // example, a 1 s state removes it at 0.6 s.
+        float animaionTime = transform.GetChild(2).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
+        Destroy(this.gameObject, animaionTime * (float)0.6);
+        GlobalData.effectSound = EFFECTSOUND.TRAPDEL;
+    }
+      
+
+    public void TimeOver()
+    {
+        transform.GetChild(0).gameObject.SetActive(false);
+        transform.GetChild(1).gameObject.SetActive(true);
+        // Springing a trap is reported to the parent DropItemController, which passes it on to the
+        // UI manager.
+        transform.parent.GetComponent<DropItemController>().AddTrap();
+
+        float animaionTime = transform.GetChild(1).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
+        Destroy(this.gameObject, animaionTime * (float)0.6);
+        GlobalData.effectSound = EFFECTSOUND.TRAP;
+    }
+
+}
