@@ -198,3 +198,74 @@ public class LogData
     //0 : 구매 안함, 1: 구매
     public int hobby2;
 }
+
+public enum GAMESTATE {
+    WORLDMAP = 0,
+    DETAILEMAP
+}
+
+public enum POPUP {
+    NONE = 0,
+    SEARCH,
+    BAG
+}
+
+public enum DETAILMAP {
+    BASECAMP = 0,
+    CAMP2,
+    BEACH,
+    CANYON,
+    JUNGLE,
+    HATCH,
+    CAVEIN,
+    LAKE,
+    CRASHEDPLANE,
+    CAVEINOUT,
+    DEEPFOREST,
+    EMPTYFOREST,
+    SWAMP,
+    MACHINE,
+    MEADOW,
+    FOREST,
+    CRATER,
+    TEMPLE,
+    SHRINE,
+    SEASHORE,
+    WRECK,
+    TEMPLEOUT,
+    STONEPIT,
+    BRIDGE,
+    CLIFF,
+    SNOWMOUNTAIN,
+    VALLEY,
+    VOLCANO,
+    WATERFALL
+}
+
+/// <summary>
+/// The running game's data, which FileManager saves and loads. instance is set in Awake.
+/// </summary>
+public class GameData : MonoBehaviour {
+    public static GameData instance;
+
+    public StateData stateData = new StateData();
+    public CampData campData = new CampData();
+    public PlayData playData = new PlayData();
+    public SlotData[] installSlot = new SlotData[4];
+    public List<GameBuff> gameBuff = new List<GameBuff>();
+    public LogData logData = new LogData();
+    public bool[] tutorial = new bool[13];
+    public int endingState;
+    public bool isTutorialAlert;
+    public List<BattleDropItem> dropItems = new List<BattleDropItem>();
+
+    void Awake()
+    {
+        instance = this;
+        // Install slots start empty, with item index -1.
+        for (int i = 0; i < installSlot.Length; i++)
+        {
+            installSlot[i] = new SlotData(i, -1, 0, null);
+        }
+    }
+}
