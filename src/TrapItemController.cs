@@ -41,6 +41,8 @@ public class TrapItemController : MonoBehaviour, IPointerClickHandler  {
 
     public void TimeOver()
     {
+        // Sprung once: no more Update until the delayed Destroy.
+        enabled = false;
         transform.GetChild(0).gameObject.SetActive(false);
         transform.GetChild(1).gameObject.SetActive(true);
         // Springing a trap is reported to the parent DropItemController, which passes it on to the
