@@ -49,6 +49,11 @@ public class FileManager : MonoBehaviour {
     public Inventory storage3;
     public Inventory gear;
 
+    void Start()
+    {
+        InitData();
+    }
+
     public void InitData()
     {
         // Slots are reset first so a load fills fresh inventories. Gear uses its own init.
@@ -160,16 +165,8 @@ public class FileManager : MonoBehaviour {
         }
         else
         {
-            System.Action<string> callback = null;
-            PlayCloudDataManager.Instance.LoadFromCloud(callback, false);
-            if (callback == null)
-            {
-                Debug.Log("LoadFile Not Found!");
-                return;
-            }
-
-            strLoadJson = callback.ToString();
-
+            // The callback takes the loaded text, or null when there is none.
+            PlayCloudDataManager.Instance.LoadFromCloud(_data => strLoadJson = _data, false);
         }
 
         if (strLoadJson == null)
@@ -288,16 +285,8 @@ public class FileManager : MonoBehaviour {
         }
         else
         {
-            System.Action<string> callback = null;
-            PlayCloudDataManager.Instance.LoadFromCloud(callback, true);
-            if (callback == null)
-            {
-                Debug.Log("LoadFile Not Found!");
-                return false;
-            }
-
-            strLoadJson = callback.ToString();
-
+            // The callback takes the loaded text, or null when there is none.
+            PlayCloudDataManager.Instance.LoadFromCloud(_data => strLoadJson = _data, true);
         }
 
         if (strLoadJson == null)
