@@ -10,6 +10,7 @@ public static class Program
 {
     private static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
     private static readonly HashSet<Transform> seen = new HashSet<Transform>();
+    private static readonly HashSet<Transform> tapped = new HashSet<Transform>();
     private static float clock;
     private static int trapsMet;
 
@@ -62,20 +63,19 @@ public static class Program
         clock += 1 / 30f;
         foreach (Transform drop in s.dropPanel.transform.Cast<Transform>().ToList())
         {
-            if (seen.Add(drop))
+            if (seen.Add(drop) || !tapped.Add(drop))
             {
                 continue;
             }
-            if (drop.GetComponent<DropItem>() is DropItem item && !seen.Contains(item.transform.GetChild(0)))
+            if (drop.GetComponent<DropItem>() is DropItem item)
             {
-                seen.Add(item.transform.GetChild(0));
                 Console.WriteLine($"{clock,5:0.0}s you tap {drop.name} ({(item.isFixed ? s.database.items[item.dropItemIndex].itemName : "a hint")})");
                 item.OnPointerClick(null);
             }
-            else if (drop.GetComponent<TrapItemController>() is TrapItemController trap && seen.Add(trap.transform.GetChild(0)) && trapsMet++ == 0)
+            else if (trapsMet++ == 0)
             {
                 Console.WriteLine($"{clock,5:0.0}s you tap the trap {drop.name}");
-                trap.OnPointerClick(null);
+                drop.GetComponent<TrapItemController>().OnPointerClick(null);
             }
         }
 
