@@ -125,8 +125,6 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : value - parent.position;
         }
 
-        public int childCount => children.Count;
-
         public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform p) => Host.Change(gameObject, () =>
@@ -249,8 +247,6 @@ namespace UnityEngine
             float f = maxDistanceDelta / distance;
             return new Vector3(current.x + (target.x - current.x) * f, current.y + (target.y - current.y) * f, current.z + (target.z - current.z) * f);
         }
-
-        public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public struct Color
