@@ -28,6 +28,8 @@ public class TrapItemController : MonoBehaviour, IPointerClickHandler  {
 
     public void OnPointerClick(PointerEventData eventData)
     {
+        // Disarmed: no more Update, so the trap can't spring before the delayed Destroy.
+        enabled = false;
         transform.GetChild(0).gameObject.SetActive(false);
         transform.GetChild(2).gameObject.SetActive(true);
 

@@ -93,15 +93,16 @@ public class SearchTests : SceneTest
     }
 
     [Fact]
-    public void TappedTrapCostsNothing()
+    public void TappedTrapCostsNothingEvenJustBeforeTenSeconds()
     {
         Search();
         GameScene.Run(7.1f);
-        Panel<TrapItemController>()[0].OnPointerClick(null);
+        TrapItemController trap = Assert.Single(Panel<TrapItemController>());
+        GameScene.Run(9.75f);
+        trap.OnPointerClick(null);
         GameScene.Run(1);
 
-        Assert.Empty(Panel<TrapItemController>());
-        GameScene.Run(10);
+        Assert.Null(trap.transform.parent);
         Assert.Equal(100, s.gameData.playData.life);
         Assert.Equal("0/3", s.gameUiManager.trapText.text);
     }
