@@ -194,7 +194,7 @@ public class SearchProcess : MonoBehaviour {
 
     private void CheckBattleStart()
     {
-        int nDropItem = -1;
+        int nMonster = -1;
         int nPercentSum = 0;
 
         // No fight starts while the search or bag popup is open. This path returns without calling
@@ -211,15 +211,15 @@ public class SearchProcess : MonoBehaviour {
         {            
             if (nRandom >= nPercentSum && nRandom < nPercentSum + monsterList[i].monsterPercent)
             {
-                nDropItem = monsterList[i].monsterNum;
+                nMonster = monsterList[i].monsterNum;
                 break;
             }
             nPercentSum += monsterList[i].monsterPercent;
         }
         
-        if (nDropItem > -1)
+        if (nMonster > -1)
         {
-            transform.parent.GetComponent<DetailPopupController>().BattleStart(nDropItem);
+            transform.parent.GetComponent<DetailPopupController>().BattleStart(nMonster);
             // Two flags are kept. GameTimer.isBattle marks the fight itself, and
             // stateData.isBattle stays set until CheckBattleEnd has spawned the battle drops.
             GameTimer.instance.isBattle = true;
@@ -259,9 +259,9 @@ public class SearchProcess : MonoBehaviour {
         dropList = new List<DropTable>(_dropTable);
     }
 
-    public void SetMonsterTable(List<MonsterTable> _dropTable)
+    public void SetMonsterTable(List<MonsterTable> _monsterTable)
     {
-        monsterList = new List<MonsterTable>(_dropTable);
+        monsterList = new List<MonsterTable>(_monsterTable);
     }
 
     //사운드 설정
