@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class AlertManager : MonoBehaviour {
     public Text okAlert;
 
-    public void ShowNomalOkAlert(int _index)
+    public void ShowNormalOkAlert(int _index)
     {
         okAlert.gameObject.SetActive(true);
         okAlert.text = XmlManager.instance.GetLocalizingText(0, _index);

@@ -13,7 +13,7 @@ public class DropItem : MonoBehaviour, IPointerClickHandler  {
     // 0 : Move, 1 : Insert, 2 : fadeOut
     private int aniState;
 	private float speed = 10;
-    private float alpaColor;
+    private float alphaColor;
     private Vector3 firstPos;
     private Vector3 movePos;
     // Use this for initialization
@@ -47,8 +47,8 @@ public class DropItem : MonoBehaviour, IPointerClickHandler  {
             // element. Only x and y of movePos are ever set, so its z stays zero.
             if (Vector3.Distance(transform.position, movePos) < 1.0f)
             {
-                alpaColor = 1.0f;
-                transform.parent.GetComponent<DropItemController>().ShowBagAnimaion();
+                alphaColor = 1.0f;
+                transform.parent.GetComponent<DropItemController>().ShowBagAnimation();
                 aniState = 2;
             }
             else
@@ -61,8 +61,8 @@ public class DropItem : MonoBehaviour, IPointerClickHandler  {
         else if (aniState == 2)
         {
             // Alpha falls by 10 per second, so the fade from 1 to below 0 takes about 0.1 s.
-            alpaColor -= 10 * Time.deltaTime;
-            if (alpaColor < 0)
+            alphaColor -= 10 * Time.deltaTime;
+            if (alphaColor < 0)
             {
                 GameObject.Destroy(this.gameObject);
                 aniState = 3;
@@ -70,7 +70,7 @@ public class DropItem : MonoBehaviour, IPointerClickHandler  {
             else
             {
                 Color tempColor = transform.GetChild(1).GetComponent<Image>().color;
-                tempColor.a = alpaColor;
+                tempColor.a = alphaColor;
                 transform.GetChild(1).GetComponent<Image>().color = tempColor;
             }
         }
@@ -98,7 +98,7 @@ public class DropItem : MonoBehaviour, IPointerClickHandler  {
 				transform.GetChild(0).gameObject.SetActive(false);
 				transform.GetChild(2).gameObject.SetActive(false);
 
-                Vector3 vec = transform.parent.GetComponent<DropItemController>().GetBagIconPosion();
+                Vector3 vec = transform.parent.GetComponent<DropItemController>().GetBagIconPosition();
                 movePos.x = vec.x;
                 movePos.y = vec.y;
 

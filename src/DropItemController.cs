@@ -72,10 +72,10 @@ public class DropItemController : MonoBehaviour {
 
     public void ShowBagFullAlert()
     {
-        alertManager.ShowNomalOkAlert(1);
+        alertManager.ShowNormalOkAlert(1);
     }
 
-    public void ShowBagAnimaion()
+    public void ShowBagAnimation()
     {
         gameUiManager.ShowBagAnimation();
     }
@@ -90,8 +90,8 @@ public class DropItemController : MonoBehaviour {
         admobManager.ShowInterstitial();
     }
 
-    public Vector3 GetBagIconPosion()
+    public Vector3 GetBagIconPosition()
     {
-        return gameUiManager.GetBagIconPosion();
+        return gameUiManager.GetBagIconPosition();
     }
 }

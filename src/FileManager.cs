@@ -123,7 +123,7 @@ public class FileManager : MonoBehaviour {
         // false for game data and true for options.
         if (GlobalData.isGooglePlay == false)
         {
-            WirteJsonToExternalResource("save.json", jsonData);
+            WriteJsonToExternalResource("save.json", jsonData);
         }
         else
         {
@@ -215,7 +215,7 @@ public class FileManager : MonoBehaviour {
         {
             return LoadJsonAsResource(path);
         }
-        return LoadJsonAsExternaResource(path);
+        return LoadJsonAsExternalResource(path);
     }
 
     public static string LoadJsonAsResource(string path)
@@ -227,7 +227,7 @@ public class FileManager : MonoBehaviour {
         return targetFile.text;
     }
 
-    public static string LoadJsonAsExternaResource(string path)
+    public static string LoadJsonAsExternalResource(string path)
     {
         // A missing file returns null, which the callers treat as no save.
         path = Application.persistentDataPath + "/" + path;
@@ -249,7 +249,7 @@ public class FileManager : MonoBehaviour {
         return jsonString;
     }
 
-    public static void WirteJsonToExternalResource(string path, string content)
+    public static void WriteJsonToExternalResource(string path, string content)
     {
         path = Application.persistentDataPath + "/" + path;
 
@@ -317,7 +317,7 @@ public class FileManager : MonoBehaviour {
         string jsonData = JsonUtility.ToJson(saveOptionData);
         if (GlobalData.isGooglePlay == false)
         {
-            WirteJsonToExternalResource("saveOption.json", jsonData);
+            WriteJsonToExternalResource("saveOption.json", jsonData);
         }
         else
         {

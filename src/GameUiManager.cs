@@ -42,7 +42,7 @@ public class GameUiManager : MonoBehaviour {
         bagIcon.Play("BagGet");
     }
 
-    public Vector3 GetBagIconPosion()
+    public Vector3 GetBagIconPosition()
     {
         return bagIcon.transform.position;
     }

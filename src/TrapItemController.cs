@@ -35,8 +35,8 @@ public class TrapItemController : MonoBehaviour, IPointerClickHandler  {
 
         // The trap is removed after 60% of the state length read from the child animator now. For
         // example, a 1 s state removes it at 0.6 s.
-        float animaionTime = transform.GetChild(2).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
-        Destroy(this.gameObject, animaionTime * 0.6f);
+        float animationTime = transform.GetChild(2).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
+        Destroy(this.gameObject, animationTime * 0.6f);
         GlobalData.effectSound = EFFECTSOUND.TRAPDEL;
     }
       
@@ -51,8 +51,8 @@ public class TrapItemController : MonoBehaviour, IPointerClickHandler  {
         // UI manager.
         transform.parent.GetComponent<DropItemController>().AddTrap();
 
-        float animaionTime = transform.GetChild(1).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
-        Destroy(this.gameObject, animaionTime * 0.6f);
+        float animationTime = transform.GetChild(1).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
+        Destroy(this.gameObject, animationTime * 0.6f);
         GlobalData.effectSound = EFFECTSOUND.TRAP;
     }
 
