@@ -103,8 +103,7 @@ public class FileManager : MonoBehaviour {
         for (int i = 0; i < GameData.instance.gameBuff.Count; i++)
         {
             // Buffs are copied into new objects rather than shared.
-            GameBuff newGameBuff = new GameBuff(GameData.instance.gameBuff[i].buff, GameData.instance.gameBuff[i].buffTime);
-            saveGameData.gameBuff.Add(newGameBuff);
+            saveGameData.gameBuff.Add(new GameBuff(GameData.instance.gameBuff[i].buff, GameData.instance.gameBuff[i].buffTime));
 
         }
         
@@ -193,8 +192,7 @@ public class FileManager : MonoBehaviour {
         // Buffs are appended to gameBuff, so any entries already there stay.
         for (int i = 0; i < loadGameData.gameBuff.Count; i++)
         {
-            GameBuff newGameBuff = new GameBuff(loadGameData.gameBuff[i].buff, loadGameData.gameBuff[i].buffTime);
-            GameData.instance.gameBuff.Add(newGameBuff);
+            GameData.instance.gameBuff.Add(new GameBuff(loadGameData.gameBuff[i].buff, loadGameData.gameBuff[i].buffTime));
         }
 
         GameData.instance.logData = loadGameData.logData;
